@@ -62,10 +62,7 @@ namespace KNmCalheBD {
 
                 if (ToCOMTRes == null) { return System.DBNull.Value; }
                 return ToCOMTRes; }
-            catch (System.TimeoutException) { InicializaServer(); object ToCOMTRes = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-
-                if (ToCOMTRes == null) { return System.DBNull.Value; }
-                return ToCOMTRes; }
+            catch (System.TimeoutException ex) { throw new COMException(ex.GetType().FullName + Message); }
             catch (System.Exception e) { throw new COMException(e.GetType().FullName + e.Message); }
             finally { }
         }
@@ -177,6 +174,7 @@ namespace KNmCalheBD {
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null) { ((System.ServiceModel.IClientChannel)com).Abort(); }
             com = new KactusDiscovery.ServiceWrapper<ServiceReference.IRemoteService>(valueA, valueB).Channel;
         }
 
@@ -192,8 +190,8 @@ namespace KNmCalheBD {
                 return returnValue;
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
-            catch (System.ServiceModel.CommunicationException ex) { p_data_out = 0; p_txtError = ex.Message; return 0; }
-            catch (System.TimeoutException ex) { p_data_out = 0; p_txtError = ex.Message; return 0; }
+            catch (System.ServiceModel.CommunicationException ex) { p_data_out = 0; p_txtError = ex.Message; return 1; }
+            catch (System.TimeoutException ex) { p_data_out = 0; p_txtError = ex.Message; return 1; }
             catch (System.Exception e) { throw new COMException(e.Message); }
 
         }
@@ -306,12 +304,7 @@ namespace KNmCalheBD {
                 pDataOUT = intData;
                 return (int)returnValue;
             }
-            catch (System.TimeoutException) { InicializaServer(); object[] arg1 = (object[])pDataIN;
-                object[] intData;
-                int returnValue = com.EjecutarSQL(arg1, out intData, out pStError);
-                pDataOUT = intData;
-                return (int)returnValue;
-            }
+            catch (System.TimeoutException ex) { throw new COMException(ex.GetType().FullName + "  " + Message); }
             catch (System.Exception e) { throw new COMException(e.GetType().FullName + "  " + e.Message); }
             finally { }
         }

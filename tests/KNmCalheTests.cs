@@ -68,6 +68,12 @@ namespace KNmCalheBD.Tests {
                 Assert.Equal(1, Login(calhe, "", out error));
                 Assert.Contains("rechazado", error);
             }
+            using (KNmCalhe calhe = LoggedIn()) {
+                RestartHost();
+                string error;
+                Assert.Equal(1, Login(calhe, "ana", out error));
+                Assert.NotEqual("", error);
+            }
         }
 
         [Fact]
@@ -92,6 +98,25 @@ namespace KNmCalheBD.Tests {
                 COMException ex = Assert.Throws<COMException>(() => calhe.AS_GetRecords("prov", -1, out recsOut, 0, "", ref parameters, ref ownerData));
                 Assert.Equal(error, ex.Message);
             }
+        }
+
+        // Under Mono a call on a session that the server dropped ends in TimeoutException.
+        [Fact]
+        public void AfterTimeout_UpdatesAndSQLAreNotSentAgain() {
+            using (KNmCalhe calhe = LoggedIn()) {
+                RestartHost();
+                object ownerData = null;
+                int errorCount;
+                Assert.Contains("inactividad", Assert.Throws<COMException>(() => calhe.AS_ApplyUpdates("uno", "delta", 0, out errorCount, ref ownerData)).Message);
+            }
+            using (KNmCalhe calhe = LoggedIn()) {
+                RestartHost();
+                object dataOut;
+                string error;
+                Assert.Contains("inactividad", Assert.Throws<COMException>(() => calhe.EjecutarSQL(new object[] { "insert" }, out dataOut, out error)).Message);
+            }
+            Assert.DoesNotContain("AS_ApplyUpdates", printed.ToString());
+            Assert.DoesNotContain("EjecutarSQL", printed.ToString());
         }
 
         [Fact]
