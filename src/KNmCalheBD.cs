@@ -8,7 +8,7 @@ namespace KNmCalheBD {
     [ComVisible(true)]
     public interface IKNmCalhe {
         
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string host, string port);
         
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         
@@ -42,9 +42,9 @@ namespace KNmCalheBD {
 
         private string g_Txterror;
 
-        private string g_valueA;
+        private string g_host;
 
-        private string g_valueB;
+        private string g_port;
 
         private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
@@ -161,7 +161,7 @@ namespace KNmCalheBD {
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
@@ -170,12 +170,12 @@ namespace KNmCalheBD {
                 
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = host;
+            g_port = port;
             if (com != null) { ((System.ServiceModel.IClientChannel)com).Abort(); }
-            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IRemoteService>(valueA, valueB).Channel;
+            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IRemoteService>(host, port).Channel;
         }
 
         public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError)

@@ -4,10 +4,9 @@ namespace KactusDiscovery {
     public class ServiceWrapper<T> {
         private T channel;
 
-        // valueA: host of the application server; valueB: its port.
-        public ServiceWrapper(string valueA, string valueB) {
+        public ServiceWrapper(string host, string port) {
             NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
-            EndpointAddress address = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/");
+            EndpointAddress address = new EndpointAddress("net.tcp://" + host + ":" + port + "/");
             channel = new ChannelFactory<T>(binding, address).CreateChannel();
         }
 
