@@ -33,7 +33,7 @@ namespace KNmCalheBD {
     [ProgId("KNmCalheBD.KNmCalhe")]
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.AutoDual)]
-    public class KNmCalhe : object, IKNmCalhe, System.IDisposable, IAppServer {
+    public class KNmCalhe : IKNmCalhe, System.IDisposable, IAppServer {
         private ServiceReference.IRemoteService com;
         
         private object g_data_in;
@@ -294,7 +294,7 @@ namespace KNmCalheBD {
                 object[] intData;
                 int returnValue = com.EjecutarSQL(arg1, out intData, out pStError);
                 pDataOUT =intData;
-                return (int)returnValue;
+                return returnValue;
 
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
@@ -302,7 +302,7 @@ namespace KNmCalheBD {
                 object[] intData;
                 int returnValue = com.EjecutarSQL(arg1, out intData, out pStError);
                 pDataOUT = intData;
-                return (int)returnValue;
+                return returnValue;
             }
             catch (System.TimeoutException ex) { throw new COMException(ex.GetType().FullName + "  " + Message); }
             catch (System.Exception e) { throw new COMException(e.GetType().FullName + "  " + e.Message); }
